@@ -1,0 +1,11 @@
+using Com.Google.Android.Gms.Common.Api;
+
+namespace Com.Google.Android.Gms.Common.Api
+{		
+	/// <summary>
+	/// R is constrained to Result so every handler can read getStatus.
+	/// </summary>
+	public interface ResultCallback<R> where R : Result {
+		void onResult(R result);
+	}
+}
