@@ -26,7 +26,7 @@ public class AlertViewController : Singleton<AlertViewController>
     }
 
 
-    public void Show(String title, Action action)
+    public void Show(String title, Action action = null)
     {
         this.alertView.gameObject.SetActive(true);
         // Only one of the two button panels is visible at a time.

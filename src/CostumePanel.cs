@@ -32,7 +32,7 @@ public class CostumePanel : BackButtonSupportMonoBehaviour
 
     public Text missionableText;
     public Text missionStateText;
-    public GaugeView missionGaugeView;
+    public GaugeController missionGaugeView;
 
     public GameObject newMark;
 
