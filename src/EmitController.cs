@@ -48,7 +48,6 @@ public class EmitController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Reset();
 	}
 
 	/// <summary>

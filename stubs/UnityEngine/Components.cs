@@ -110,7 +110,7 @@ namespace UnityEngine
 			stateTime = to;
 			foreach ((float time, string method) e in s.events)
 			{
-				if (state != s || destroyed) return;
+				if (state != s || !isActiveAndEnabled) return;
 				bool passed = s.loop && s.length > 0
 					? Passed(from, to, e.time, s.length)
 					: from < e.time && e.time <= to;
@@ -193,14 +193,13 @@ namespace UnityEngine.Events
 				if (p.target == null) continue;
 				if (p.target is GameObject go)
 				{
-					if (method(p) == "SetActive") go.SetActive((bool)p.argument);
+					if (p.method == "SetActive") go.SetActive((bool)p.argument);
 				}
 				else if (p.argument == null) Engine.Call((Component)p.target, p.method);
 				else Engine.Call((Component)p.target, p.method, p.argument);
 			}
 			foreach (UnityAction a in listeners.ToArray()) a();
 		}
-		static string method((Object target, string method, object argument) p) { return p.method; }
 	}
 }
 
