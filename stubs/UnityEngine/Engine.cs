@@ -48,7 +48,7 @@ namespace UnityEngine
 				foreach (Component c in go.components) c.destroyed = true;
 			}
 			objects.Clear(); prefabs.Clear(); Scenes.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear();
-			pressed.Clear(); down.Clear(); toDestroy.Clear(); touching.Clear(); Errors.Clear();
+			pressed.Clear(); down.Clear(); toDestroy.Clear(); touching.Clear(); Errors.Clear(); pendingLevel = -1;
 			Time.time = 0; Time.timeScale = 1; Time.deltaTime = 0; FrameCount = 0; loadedLevel = 0;
 			random = new System.Random(seed);
 			PlayerPrefs.Load();
@@ -115,7 +115,14 @@ namespace UnityEngine
 			}
 			foreach (Object o in toDestroy.ToArray()) DestroyNow(o);
 			toDestroy.Clear();
+			if (pendingLevel >= 0)
+			{
+				int level = pendingLevel;
+				pendingLevel = -1;
+				LoadScene(level);
+			}
 		}
+		internal static int pendingLevel = -1;
 
 		static List<T> Live<T>() where T : Component
 		{

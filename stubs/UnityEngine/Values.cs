@@ -133,7 +133,8 @@ namespace UnityEngine
 			}
 		}
 		public static int loadedLevel { get { return Engine.loadedLevel; } }
-		public static void LoadLevel(int index) { Engine.LoadScene(index); }
+		/// <summary>Loads the scene at the end of this frame, as Unity does.</summary>
+		public static void LoadLevel(int index) { Engine.pendingLevel = index; }
 	}
 
 	public static class Screen
@@ -190,7 +191,6 @@ namespace UnityEngine
 	/// <summary>A real HTTP GET through System.Net.Http (the standard proxy settings apply).</summary>
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<string> task;
 		string errorValue, textValue;
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
@@ -199,6 +199,7 @@ namespace UnityEngine
 			if (headers != null) foreach (KeyValuePair<string, string> h in headers) request.Headers.TryAddWithoutValidation(h.Key, h.Value);
 			task = Task.Run(async () =>
 			{
+				using HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 				HttpResponseMessage response = await client.SendAsync(request);
 				response.EnsureSuccessStatusCode();
 				return await response.Content.ReadAsStringAsync();
