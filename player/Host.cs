@@ -84,7 +84,7 @@ public class Host
 		foreach (Text t in texts.Keys.Where(t => !shown.Contains(t)).ToList()) texts.Remove(t);
 		return sb.ToString();
 	}
-	static string Name(GameObject g) { return g == null ? "(gone)" : g.name; }
+	static string Name(GameObject g) { return g.name; }
 
 	/// <summary>Every text on screen and every button that can be tapped now.</summary>
 	public string Screen()

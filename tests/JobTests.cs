@@ -258,7 +258,7 @@ public class JobTests : GameTest
 		Die();
 		host.Tap("retry_close");
 		Assert.Contains("interstitial shown", Output);
-		Assert.Equal(24, GameProperty.Instance.GetTotalScore() + 12);
+		Assert.Equal(12, GameProperty.Instance.GetTotalScore());
 		GameProperty property = GameProperty.Instance;
 		host.Tap("gameover_home");
 		host.Wait(0.5f);
