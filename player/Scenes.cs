@@ -16,19 +16,8 @@ public static class Scenes
 		Engine.Scenes[1] = BuildMain;
 		Engine.Prefab("GAv3", () => { GameObject g = Go("GAv3"); Add<GoogleAnalyticsV3>(g); return g; });
 		Engine.Prefab("AlertView", BuildAlertView);
-		foreach (string[] row in Rows("costumeInfo"))
-			Engine.Prefab("costume/" + row[5], () => BuildCostume(row[5]));
-	}
-
-	static IEnumerable<string[]> Rows(string resource)
-	{
-		string[,] grid = CSVReader.SplitCsvGrid(((TextAsset)Resources.Load(resource)).text);
-		for (int y = 1; y < grid.GetUpperBound(1); y++)
-		{
-			string[] row = new string[grid.GetLength(0)];
-			for (int x = 0; x < row.Length; x++) row[x] = grid[x, y];
-			yield return row;
-		}
+		foreach (CostumeInfo info in CostumeInfoParser.Instance.infoList)
+			Engine.Prefab("costume/" + info.prefebsName, () => BuildCostume(info.prefebsName));
 	}
 
 	// ---- helpers ----

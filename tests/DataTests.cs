@@ -10,7 +10,6 @@ public class DataTests : GameTest
 	{
 		Engine.PrefsPath = prefs;
 		Engine.Reset(1);
-		GameProperty.Instance.GetCoin();
 	}
 
 	[Fact]
