@@ -27,7 +27,6 @@ namespace SmartLocalization
 
 		public event ChangeLanguageEventHandler OnChangeLanguage;
 		Dictionary<string, string> texts = new Dictionary<string, string>();
-		public string CurrentlyLoadedLanguage { get; private set; }
 
 		static Dictionary<string, string> Read(string code)
 		{
@@ -47,7 +46,6 @@ namespace SmartLocalization
 			Dictionary<string, string> d = Read(languageCode);
 			if (d == null) return;
 			texts = d;
-			CurrentlyLoadedLanguage = languageCode;
 			OnChangeLanguage?.Invoke(this);
 		}
 		public string GetTextValue(string key) { return key != null && texts.TryGetValue(key, out string v) ? v : null; }

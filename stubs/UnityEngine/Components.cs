@@ -153,7 +153,6 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public Vector3 size = Vector3.one;
-		public bool isTrigger = true;
 		internal bool Overlaps(Collider2D o)
 		{
 			Vector3 a = transform.position, b = o.transform.position;
@@ -183,8 +182,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void AddPersistent(Object target, string method, object argument = null) { persistent.Add((target, method, argument)); }
 		public void Invoke()
 		{

@@ -86,7 +86,6 @@ namespace UnityEngine
 		{
 			FrameCount++;
 			Time.deltaTime = Step * Time.timeScale;
-			Time.unscaledDeltaTime = Step;
 			Time.time += Time.deltaTime;
 			down.Clear(); down.UnionWith(pressed); pressed.Clear();
 

@@ -32,7 +32,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0}, {2:0.0})", x, y, z); }
 	}
 
@@ -88,7 +87,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledDeltaTime, timeScale = 1;
+		public static float time, deltaTime, timeScale = 1;
 	}
 
 	public enum KeyCode { None, Escape, A, L, K }
@@ -102,8 +101,6 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
-		public static void LogError(object message) { Console.WriteLine(message); }
 	}
 
 	public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer }
