@@ -35,6 +35,7 @@ public class Host
 	/// <summary>Taps the nth tappable button of that name (active in the hierarchy and interactable), then runs a frame.</summary>
 	public bool Tap(string name, int nth = 1)
 	{
+		Engine.RunStarts();
 		Button button = Tappable().Where(b => b.gameObject.name == name).Skip(nth - 1).FirstOrDefault();
 		if (button == null) return false;
 		button.onClick.Invoke();
@@ -42,10 +43,11 @@ public class Host
 		return true;
 	}
 
-	public void Key(KeyCode key) { Engine.PressKey(key); Engine.Frame(); }
+	public void Key(KeyCode key) { Engine.RunStarts(); Engine.PressKey(key); Engine.Frame(); }
 
 	public bool Type(string field, string text)
 	{
+		Engine.RunStarts();
 		InputField input = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.gameObject.name == field);
 		if (input == null) return false;
 		input.text = text;

@@ -90,8 +90,8 @@ public class JobTests : GameTest
 			foreach (GameObject e in GameObject.FindGameObjectsWithTag("Enemy"))
 			{
 				AIBase ai = e.GetComponentInChildren<AIBase>();
-				if (ai.animator == null) seen.Add((e.name, e.transform.position));
-				else ai.OnDead();
+				if (!ai.bDie) seen.Add((e.name, e.transform.position));
+				ai.OnDead();
 			}
 			Engine.Frame();
 		}

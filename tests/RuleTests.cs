@@ -257,4 +257,31 @@ public class RuleTests : GameTest
 		Assert.Equal(100, GameProperty.Instance.GetCoin());
 		Assert.Equal(0, GameProperty.Instance.GetRubi());
 	}
+
+	[Fact]
+	public void InputRightAfterASceneLoadAndARageHitInASpawnFrameFindStartedObjects()
+	{
+		Main();
+		Play();
+		Spawn(0, 1.1f);
+		host.Wait(2.8f);
+		host.Tap("retry_close");
+		host.Wait(1);
+		host.Tap("gameover_home");
+		Assert.True(host.Tap("play"));
+		Assert.Equal("cha_start", Hero.animator.currentState);
+		host.Wait(2);
+		EmitController emitter = Game.emitController;
+		Hero.isInvincibility = true;
+		host.Key(KeyCode.K);
+		emitter.weightDelay = 0;
+		for (int frame = 0; frame < 60 && emitter.emitDelay != 2.5f; frame++)
+		{
+			emitter.emitDelay = 0;
+			Engine.Frame();
+		}
+		Assert.Equal(2.5f, emitter.emitDelay);
+		Assert.All(GameObject.FindGameObjectsWithTag("Enemy"), e => Assert.True(e.GetComponentInChildren<AIBase>().bDie));
+		NoErrors();
+	}
 }

@@ -81,7 +81,7 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode key) { pressed.Add(key); }
 
-		/// <summary>One frame: input, starts, triggers, updates, invokes, coroutines, animators, GUI, loads, destruction.</summary>
+		/// <summary>One frame: input, starts, triggers, updates, invokes, coroutines, starts of new objects, animators, GUI, loads, destruction.</summary>
 		public static void Frame()
 		{
 			FrameCount++;
@@ -89,8 +89,7 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			down.Clear(); down.UnionWith(pressed); pressed.Clear();
 
-			foreach (Behaviour b in Live<Behaviour>())
-				if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; Call(b, "Start"); }
+			RunStarts();
 			Triggers();
 			foreach (Behaviour b in Live<Behaviour>())
 				if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "Update");
@@ -100,6 +99,7 @@ namespace UnityEngine
 				if (!i.owner.destroyed) Call(i.owner, i.method);
 			}
 			foreach (CoroutineState c in coroutines.ToArray()) Resume(c);
+			RunStarts();
 			foreach (Animator a in Live<Animator>()) if (a.isActiveAndEnabled && !a.destroyed) a.Advance(Time.deltaTime);
 			foreach (Behaviour b in Live<Behaviour>()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "OnGUI");
 			foreach (AsyncOperation op in loads.ToArray())
@@ -122,6 +122,13 @@ namespace UnityEngine
 			}
 		}
 		internal static int pendingLevel = -1;
+
+		/// <summary>Calls Start on every active behaviour that has not started yet; the host calls it before it hands in input.</summary>
+		public static void RunStarts()
+		{
+			foreach (Behaviour b in Live<Behaviour>())
+				if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; Call(b, "Start"); }
+		}
 
 		static List<T> Live<T>() where T : Component
 		{
