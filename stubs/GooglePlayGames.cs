@@ -1,10 +1,14 @@
 // Sign-in stand-in for Google Play Games: no real service is reached. Activate makes it Social's
-// platform; the local player signs in at once, and scores and achievements are kept in memory
-// for this run, from which leaderboard ranks are computed. The other types are the ones that
+// platform; the local player signs in at once (with PLAY_GAMES_DECLINE_SIGN_IN=1 the first
+// sign-in of a run is declined, as a dismissed dialog), and scores and unlocked achievements are
+// kept in a file beside the saved data (PlayerPrefs path + ".playgames.json"), from which
+// leaderboard ranks are computed. The other types are the ones that
 // src/GooglePlayGames/IClientImpl.cs names, as plain declarations.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -29,26 +33,48 @@ namespace GooglePlayGames
 
 		PlayGamesClientConfiguration configuration;
 		bool signedIn;
+		bool declineSignIn = Environment.GetEnvironmentVariable("PLAY_GAMES_DECLINE_SIGN_IN") == "1";
 		/// <summary>Best score per leaderboard id, per user id.</summary>
 		internal readonly Dictionary<string, Dictionary<string, long>> scores = new Dictionary<string, Dictionary<string, long>>();
 		internal readonly HashSet<string> achievements = new HashSet<string>();
+		readonly string path = Engine.PrefsPath + ".playgames.json";
+
+		class Saved
+		{
+			public Dictionary<string, Dictionary<string, long>> scores { get; set; }
+			public HashSet<string> achievements { get; set; }
+		}
+		PlayGamesPlatform()
+		{
+			if (!File.Exists(path)) return;
+			Saved saved = JsonSerializer.Deserialize<Saved>(File.ReadAllText(path));
+			scores = saved.scores ?? scores;
+			achievements = saved.achievements ?? achievements;
+		}
+		void Save() { File.WriteAllText(path, JsonSerializer.Serialize(new Saved { scores = scores, achievements = achievements })); }
 
 		public ILocalUser localUser { get { return this; } }
 		public string id { get { return signedIn ? "local_player" : "0"; } }
 		public bool authenticated { get { return signedIn; } }
-		public void Authenticate(Action<bool> callback) { signedIn = true; callback?.Invoke(true); }
+		public void Authenticate(Action<bool> callback)
+		{
+			signedIn = !declineSignIn;
+			declineSignIn = false;
+			callback?.Invoke(signedIn);
+		}
 
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
 			if (!signedIn) { callback?.Invoke(false); return; }
 			if (!scores.TryGetValue(board, out Dictionary<string, long> b)) scores[board] = b = new Dictionary<string, long>();
 			if (!b.TryGetValue(id, out long old) || old < score) b[id] = score;
+			Save();
 			callback?.Invoke(true);
 		}
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			if (!signedIn) { callback?.Invoke(false); return; }
-			if (progress >= 100) achievements.Add(achievementID);
+			if (progress >= 100 && achievements.Add(achievementID)) Save();
 			callback?.Invoke(true);
 		}
 		public ILeaderboard CreateLeaderboard() { return new Leaderboard(this); }

@@ -31,6 +31,7 @@ public abstract class GameTest : IDisposable
 		server?.Stop();
 		Console.SetOut(console);
 		File.Delete(prefs);
+		File.Delete(prefs + ".playgames.json");
 	}
 
 	/// <summary>Intro, loading, tap: the main scene after its first frames, with the server up or down.</summary>

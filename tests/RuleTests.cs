@@ -284,4 +284,21 @@ public class RuleTests : GameTest
 		Assert.All(GameObject.FindGameObjectsWithTag("Enemy"), e => Assert.True(e.GetComponentInChildren<AIBase>().bDie));
 		NoErrors();
 	}
+
+	[Fact]
+	public void PlayGamesRankSurvivesARestartAndADeclinedSignInShowsTheSignInButtons()
+	{
+		Main();
+		Social.ReportScore(30, "YOUR_LEADERBOARD_ID", null);
+		GooglePlayServiceController.Instance.LoadUsersAndDisplay();
+		Environment.SetEnvironmentVariable("PLAY_GAMES_DECLINE_SIGN_IN", "1");
+		try { Launch(); }
+		finally { Environment.SetEnvironmentVariable("PLAY_GAMES_DECLINE_SIGN_IN", null); }
+		Assert.True(host.IsOpen("rank_sign_in"));
+		Assert.False(host.IsOpen("rank"));
+		Assert.True(host.Tap("achievements_sign_in"));
+		Assert.True(host.IsOpen("rank"));
+		Assert.Equal("Rank1", host.Text("rank_text"));
+		NoErrors();
+	}
 }
