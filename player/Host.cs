@@ -43,7 +43,7 @@ public class Host
 		return true;
 	}
 
-	public void Key(KeyCode key) { Engine.RunStarts(); Engine.PressKey(key); Engine.Frame(); }
+	public void Key(KeyCode key) { Engine.PressKey(key); Engine.Frame(); }
 
 	public bool Type(string field, string text)
 	{

@@ -67,8 +67,7 @@ namespace GooglePlayGames
 		{
 			if (!signedIn) { callback?.Invoke(false); return; }
 			if (!scores.TryGetValue(board, out Dictionary<string, long> b)) scores[board] = b = new Dictionary<string, long>();
-			if (!b.TryGetValue(id, out long old) || old < score) b[id] = score;
-			Save();
+			if (!b.TryGetValue(id, out long old) || old < score) { b[id] = score; Save(); }
 			callback?.Invoke(true);
 		}
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
