@@ -73,7 +73,7 @@ public class AIBase : MonoBehaviour
                 }
                 else if (knoubackType == KNOUCKBACK.FLY_CROSS)
                 {
-                    dir = new Vector3(-0.5f, 0.5f, 0);
+                    dir = new Vector3(-0.5f, 0.2f, 0).normalized;
                 }
             }
             else
@@ -84,8 +84,6 @@ public class AIBase : MonoBehaviour
                 }
                 else if (knoubackType == KNOUCKBACK.FLY_CROSS)
                 {
-                    // Only the right-side FLY_CROSS direction is normalized. The left one has
-                    // length about 0.71, so the two sides fly at different speeds.
                     dir = new Vector3(0.5f, 0.2f, 0).normalized;
                 }
             }

@@ -26,11 +26,15 @@ public class AIBomber : AIBase {
 
     public override void OnDead()
     {
+        if (bDie)
+        {
+            return;
+        }
         base.OnDead();
 
-        // The bomb effect is spawned only for CRUSH knockbacks. Other death types use only the
-        // base death handling.
-        if (knoubackType == KNOUCKBACK.CRUSH)
+        // The bomb effect is spawned only for CRUSH knockbacks, and not while raging, when the
+        // base already spawns one. Other death types use only the base death handling.
+        if (knoubackType == KNOUCKBACK.CRUSH && hero.status != Hero.Status.RAGING)
         { 
             GameObject tempObj = FindObjectOfType<PrefebsController>().bomeEffect;
 

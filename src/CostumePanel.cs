@@ -293,6 +293,8 @@ public class CostumePanel : BackButtonSupportMonoBehaviour
             // Embedded costumes only show the select button. Ownership is still decided by the
             // grayscale check.
             case CostumeInfo.TYPE.EMBEDED:
+                missionableButton.gameObject.SetActive(false);
+                pricebleButton.gameObject.SetActive(false);
                 selectButton.gameObject.SetActive(true);
                 break;
 
@@ -367,7 +369,7 @@ public class CostumePanel : BackButtonSupportMonoBehaviour
     {
 
         missionableButton.gameObject.SetActive(false);
-        pricebleButton.gameObject.SetActive(true);
+        pricebleButton.gameObject.SetActive(!Singleton<ItemManager>.Instance.ContainOpenItem(info.id));
 
         pricebleText.text = info.typeValue.ToString();
         if (info.type == CostumeInfo.TYPE.GOLD)

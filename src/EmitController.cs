@@ -210,10 +210,13 @@ public class EmitController : MonoBehaviour {
 				}
 
 				// Uses the newly selected entry, so the bonus count applies to the sub-wave about
-				// to start.
+				// to start; a smaller sub-wave gets none.
 				if((int)json[waveLv][waveType][waveSubType]["count"]>=5)
 				{
 					randomazieEnemyCount = Random.Range(0,3);
+				}else
+				{
+					randomazieEnemyCount = 0;
 				}
 
 				// Every transition returns here, so nothing spawns on the tick that changes

@@ -150,7 +150,7 @@ public class GooglePlayServiceController : Singleton<GooglePlayServiceController
         GameObject.FindObjectOfType<MainPanel>().rankActivityIndicatorView.SetActive(true);
         bestScoreLeaderboard.LoadScores(delegate(bool success) {
             // The rank is written only if the main panel is still shown when the scores arrive.
-            if (((MonoBehaviour) (UnityEngine.Object.FindObjectOfType<MainPanel>())).gameObject.activeSelf) {
+            if (UnityEngine.Object.FindObjectOfType<MainPanel>() != null) {
                 UnityEngine.Object.FindObjectOfType<MainPanel>().SetRank(bestScoreLeaderboard.localUserScore.rank);  
             }
         });

@@ -91,9 +91,9 @@ public class MainPanel : MonoBehaviour {
         // Stored only after the comparison, so the next call measures change against this rank.
         GameProperty.Instance.SetRanking(rank);
         rankImage.gameObject.SetActive(true);
-        // Tiers: 1, 2-10, 11-50, 51-100, 101-300, 301-500, 501-1000; rankSprites needs at least
+        // Tiers: 1, 2-10, 11-50, 51-100, 101-300, 301-500, over 500; rankSprites needs at least
         // seven entries.
-        int idx = 0;
+        int idx = 6;
         if (rank == 1)
         {
             idx = 0;

@@ -142,12 +142,11 @@ public class Purchaser : MonoBehaviour, IStoreListener
     }
 
     /// <summary>
-    /// Expects a generic ID such as "coin_type1". It dereferences m_StoreController without
-    /// checking IsInitialized, so calling it before OnInitialized throws.
+    /// Expects a generic ID such as "coin_type1". Before OnInitialized, no product is found.
     /// </summary>
     public string LocalizedPriceByUniversialType(string universialType)
     {
-        var product = m_StoreController.products.WithID(universialType);
+        var product = IsInitialized() ? m_StoreController.products.WithID(universialType) : null;
 
         if (product != null)
         {
@@ -325,15 +324,14 @@ public class Purchaser : MonoBehaviour, IStoreListener
         // A consumable product has been purchased by this user.
 
         Melreza.IapInfo iapInfo = iapKeyPrices[args.purchasedProduct.definition.id];
-        // This analytics event is sent before the receipt is validated, so it also fires for
-        // receipts that later fail validation.
-        Melreza.GACenter.Instance.LogEventValue("game", "successIAP" + iapInfo.iapUniversialType, iapInfo.reward);
 
         try
         {
             // On Google Play, result has a single product ID.
             // On Apple stores, receipts contain multiple products.
             IPurchaseReceipt[] result = validator.Validate(args.purchasedProduct.receipt);
+            // Sent only for a receipt that validates.
+            Melreza.GACenter.Instance.LogEventValue("game", "successIAP" + iapInfo.iapUniversialType, iapInfo.reward);
             // For informational purposes, we list the receipt(s)
             Debug.Log("Receipt is valid. Contents:");
             foreach (IPurchaseReceipt productReceipt in result)

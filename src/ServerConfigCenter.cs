@@ -96,14 +96,15 @@ public class ServerConfigCenter : MonoBehaviour {
 
         yield return (www);
 
-        // On a network error, the activity indicator is not hidden here.
+        // On a network error, the activity indicator is hidden and the network error alert shown.
         if (www == null)
         {
 
         }
         else if (www.error != null)
         {
-
+            Melreza.Singleton<ActivityIndicatorController>.Instance.Hide();
+            Melreza.Singleton<AlertViewController>.Instance.Show(Melreza.Util.LocalizedText("network_error_message"), null);
         }
         else
         {

@@ -2,6 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using GoogleMobileAds.Api;
 using GooglePlayGames;
 using Melreza;
@@ -390,6 +393,7 @@ public class JobTests : GameTest
 		host.Tap("alert_ok");
 		Assert.Equal(100, GameProperty.Instance.GetCoin());
 		Assert.NotNull(Find("buy_costume_effect"));
+		Assert.False(host.Tap("costume_buy"));
 		Assert.True(host.Tap("costume_select"));
 		Assert.Equal(10001, GameProperty.Instance.GetCostumeID());
 		Assert.True(host.IsOpen("MainPanel"));
@@ -477,6 +481,16 @@ public class JobTests : GameTest
 		Assert.Equal(10003, GameProperty.Instance.GetCostumeID());
 		Assert.Equal(10003, Hero.costumeInfo.id);
 		Assert.True(ItemManager.Instance.ContainOpenItem(10003));
+		TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+		closed.Start();
+		closed.Stop();
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port);
+		host.Tap("settings");
+		host.Tap("setting_coupon");
+		host.Type("coupon_code", "WELCOME100");
+		host.Tap("coupon_submit");
+		Assert.Equal("Network error. Please try again.", host.Text("alert_message"));
+		Assert.False(host.IsOpen("busy_indicator"));
 		NoErrors();
 	}
 

@@ -246,6 +246,8 @@ public class RuleTests : GameTest
 		Assert.Equal("Rank12(<color=aqua>▼7</color>)", main.rankText.text);
 		Assert.Equal("rank_tier2", main.rankImage.sprite.name);
 		Assert.Equal(12, GameProperty.Instance.GetRanking());
+		main.SetRank(1500);
+		Assert.Equal("rank_tier6", main.rankImage.sprite.name);
 	}
 
 	[Fact]

@@ -36,9 +36,9 @@ namespace Melreza
 
         public void Tick(){
             if (isLerping){
-                // u is the elapsed share of the time, so time must be above zero. Halfway, u = 0.5
-                // gives 0.25·start + 0.5·cp + 0.25·end.
-                float u = (Time.time - startTime) / duringTime;
+                // u is the elapsed share of the time, capped at 1, so time must be above zero.
+                // Halfway, u = 0.5 gives 0.25·start + 0.5·cp + 0.25·end.
+                float u = Mathf.Min(1f, (Time.time - startTime) / duringTime);
                 Vector3 valPos = Mathf.Pow((1 - u), 2.0f) * startPos + 2f * u * (1f - u) * controlPoint + Mathf.Pow(u, 2.0f) * endPos;
                 // lerpDelegate must be set before Tick runs.
                 lerpDelegate(valPos);
