@@ -36,9 +36,7 @@ public class AIBomber : AIBase {
         // base already spawns one. Other death types use only the base death handling.
         if (knoubackType == KNOUCKBACK.CRUSH && hero.status != Hero.Status.RAGING)
         { 
-            GameObject tempObj = FindObjectOfType<PrefebsController>().bomeEffect;
-
-            Instantiate(tempObj, transform.position, Quaternion.identity);
+            Instantiate(FindObjectOfType<PrefebsController>().bomeEffect, transform.position, Quaternion.identity);
         }
     }
 }

@@ -26,7 +26,7 @@ public class AIEagle : AIBase
         // landed the hit.
         if (hero.status == Hero.Status.DEAD && !didSuccessAttack)
         {
-            ((UnityEngine.Experimental.Director.DirectorPlayer)animator).Stop();
+            animator.Stop();
             return;
         }
 

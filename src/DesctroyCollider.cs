@@ -17,6 +17,6 @@ public class DesctroyCollider : MonoBehaviour {
 	/// have a parent.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D c){
-		DestroyObject (c.gameObject.transform.transform.parent.gameObject);
+		DestroyObject (c.gameObject.transform.parent.gameObject);
 	}
 }

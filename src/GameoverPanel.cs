@@ -31,7 +31,7 @@ public class GameoverPanel : BackButtonSupportMonoBehaviour
 
     public override void BackAction()
     {
-        ((GameController)FindObjectOfType<GameController>()).GotoMain();
+        FindObjectOfType<GameController>().GotoMain();
 
         base.BackAction();
     }

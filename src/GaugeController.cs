@@ -8,7 +8,7 @@ public class GaugeController : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        lerpController.lerpDelegate += new LerpController.LerpDelegate(this.SetPosition);
+        lerpController.lerpDelegate += SetPosition;
 	}
 	
 	// Update is called once per frame

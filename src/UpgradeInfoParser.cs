@@ -26,18 +26,17 @@ public class UpgradeInfoParser : Singleton<UpgradeInfoParser>
         // Row 0 is the header, and the last grid row is skipped by the strict upper bound.
         for (int i = 1; i < grid.GetUpperBound(1); i++)
         {
-            int j = i;
             int columIndex = 0;
             UpgradeInfo info = new UpgradeInfo();
 
 
-            info.nameKey = grid[columIndex++, j];
-            info.code = int.Parse(grid[columIndex++, j]);
-            info.gold = int.Parse(grid[columIndex++, j]);
-            info.diamond = int.Parse(grid[columIndex++, j]);
-            info.constraintScore = int.Parse(grid[columIndex++, j]);
-            info.lv = int.Parse(grid[columIndex++, j]);
-            info.affectValue = float.Parse(grid[columIndex++, j]);
+            info.nameKey = grid[columIndex++, i];
+            info.code = int.Parse(grid[columIndex++, i]);
+            info.gold = int.Parse(grid[columIndex++, i]);
+            info.diamond = int.Parse(grid[columIndex++, i]);
+            info.constraintScore = int.Parse(grid[columIndex++, i]);
+            info.lv = int.Parse(grid[columIndex++, i]);
+            info.affectValue = float.Parse(grid[columIndex++, i]);
 
             // Codes 10001, 10002 and 10003 select the list. Rows with any other code are parsed
             // and then dropped.

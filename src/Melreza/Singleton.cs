@@ -15,7 +15,7 @@ namespace Melreza
 		{
 			get
 			{
-				if ((Object)instance == null)
+				if (instance == null)
 				{
 					GameObject go = new GameObject(typeof(T).Name);
 					DontDestroyOnLoad(go);
