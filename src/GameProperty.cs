@@ -195,7 +195,7 @@ public class GameProperty : Singleton<GameProperty>
 
 	public int GetConnectRewardCount()
 	{
-		return EncryptedPlayerPrefs.GetInt(CONNECT_REWARD_COUNT, 200);		
+		return EncryptedPlayerPrefs.GetInt(CONNECT_REWARD_COUNT, DEFINE.MAX_CONNECTION_GOLD);		
 	}
 
 	public void SetConnectRewardCount(int val)

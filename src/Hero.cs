@@ -377,7 +377,7 @@ public class Hero : MonoBehaviour {
 	public GameObject FindNearestTarget(bool bLeft)
 	{
 		//라글이 아닌 에너미 에이아이를 소유한 타겟을 찾구로 바뀜
-		GameObject[] enemys = GameObject.FindGameObjectsWithTag("Enemy");
+		GameObject[] enemys = GameObject.FindGameObjectsWithTag(Tags.ENEMY);
 		float minX = 100.0f;
 		GameObject targetObject = null;
 		foreach(GameObject p in enemys)

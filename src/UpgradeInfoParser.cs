@@ -38,17 +38,17 @@ public class UpgradeInfoParser : Singleton<UpgradeInfoParser>
             info.lv = int.Parse(grid[columIndex++, i]);
             info.affectValue = float.Parse(grid[columIndex++, i]);
 
-            // Codes 10001, 10002 and 10003 select the list. Rows with any other code are parsed
+            // The UpgradeInfo.TYPE codes select the list. Rows with any other code are parsed
             // and then dropped.
-            if (info.code == 10001)
+            if (info.code == (int)UpgradeInfo.TYPE.ATTACK_SPEED)
             {
                 attackSpeedInfos.Add(info);
             }
-            else if (info.code == 10002)
+            else if (info.code == (int)UpgradeInfo.TYPE.DEX)
             {
                 dexInfos.Add(info);
             }
-            else if (info.code == 10003)
+            else if (info.code == (int)UpgradeInfo.TYPE.RAGE)
             {
                 rageInfos.Add(info);
             }

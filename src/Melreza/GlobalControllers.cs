@@ -4,7 +4,7 @@ using Melreza;
 namespace Melreza{
 	internal static class DEFINE{
 		/// <summary>
-		/// The name suggests a cap on coins, but nothing shown reads it.
+		/// The most connect rewards a player can hold, and the count a new player starts with.
 		/// </summary>
 		public static int MAX_CONNECTION_GOLD = 200;
 	}
