@@ -17,7 +17,7 @@ using Xunit;
 public class JobTests : GameTest
 {
 	[Fact]
-	public void J01_Launch()
+	public void LaunchToMain()
 	{
 		host = Host.Start(prefs, 1);
 		Engine.Frame();
@@ -40,7 +40,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J02_ServerConfig()
+	public void ServerConfig()
 	{
 		Launch();
 		Assert.Equal(50, GameCenter.Instance.rubiDropProbability);
@@ -59,7 +59,7 @@ public class JobTests : GameTest
 	static int JsonCount(string json) { return LitJson.JsonMapper.ToObject(json).Count; }
 
 	[Fact]
-	public void J03_RoundStart()
+	public void RoundStart()
 	{
 		Main();
 		GameProperty.Instance.SetUpgradeAttackSpeed(1);
@@ -80,7 +80,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J04_EnemyWaves()
+	public void EnemyWaves()
 	{
 		Main(serverUp: false);
 		Play(holdEmitter: false);
@@ -113,7 +113,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J05_Attack()
+	public void Attack()
 	{
 		Main();
 		Play();
@@ -138,7 +138,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J06_EnemyAttacksAndDeath()
+	public void EnemyAttacksAndDeath()
 	{
 		Main();
 		GameProperty.Instance.SetCostumeID(10002);
@@ -170,7 +170,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J07_Rage()
+	public void Rage()
 	{
 		Main();
 		Play();
@@ -205,7 +205,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J08_Retry()
+	public void Retry()
 	{
 		Main();
 		Play();
@@ -235,7 +235,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J09_GameOver()
+	public void GameOver()
 	{
 		Main();
 		Play();
@@ -272,7 +272,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J10_PauseAndBackKey()
+	public void PauseAndBackKey()
 	{
 		Main();
 		host.Key(KeyCode.Escape);
@@ -301,7 +301,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J11_Quit()
+	public void Quit()
 	{
 		string dir = AppContext.BaseDirectory;
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(dir, "Player.dll"))
@@ -321,7 +321,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J12_Settings()
+	public void Settings()
 	{
 		Main();
 		AudioController audio = Util.GetAudioController();
@@ -345,7 +345,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J13_Upgrades()
+	public void Upgrades()
 	{
 		Main();
 		host.Tap("upgrades");
@@ -371,7 +371,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J14_CostumeShop()
+	public void CostumeShop()
 	{
 		Main();
 		host.Tap("costume_shop");
@@ -408,7 +408,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J15_GemShop()
+	public void GemShop()
 	{
 		Main();
 		host.Tap("gem_shop");
@@ -428,7 +428,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J16_ChargeByAd()
+	public void ChargeByAd()
 	{
 		Main();
 		host.Tap("charge");
@@ -444,7 +444,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J17_Attendance()
+	public void Attendance()
 	{
 		Launch();
 		Assert.Equal("You got 100 coins!", host.Text("alert_message"));
@@ -461,7 +461,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J18_Coupon()
+	public void Coupon()
 	{
 		Main();
 		host.Tap("settings");
@@ -495,7 +495,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J19_ConnectReward()
+	public void ConnectReward()
 	{
 		Main();
 		host.Tap("reward");
@@ -508,7 +508,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J20_PlayGames()
+	public void PlayGames()
 	{
 		Main();
 		Assert.True(host.IsOpen("rank"));
@@ -527,7 +527,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J21_Language()
+	public void Language()
 	{
 		Main();
 		host.Tap("settings");
@@ -545,7 +545,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J22_Share()
+	public void Share()
 	{
 		Main();
 		host.Tap("share");
@@ -559,7 +559,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J23_Tutorial()
+	public void Tutorial()
 	{
 		Main();
 		host.Tap("play");
@@ -578,7 +578,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J24_Ads()
+	public void Ads()
 	{
 		Main();
 		Assert.Contains("Ad: banner shown", Output);
@@ -600,7 +600,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J25_SavedProgress()
+	public void SavedProgress()
 	{
 		Main();
 		GameProperty.Instance.AddRubi(7);
@@ -620,7 +620,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J26_AlertsAndBusyIndicator()
+	public void AlertsAndBusyIndicator()
 	{
 		Main();
 		bool ok = false, cancel = false;
@@ -646,7 +646,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J27_ScreenFitAndFps()
+	public void ScreenFitAndFps()
 	{
 		Screen.width = 1080;
 		Screen.height = 2400;
@@ -665,7 +665,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J28_Analytics()
+	public void Analytics()
 	{
 		Main();
 		host.Tap("settings");
